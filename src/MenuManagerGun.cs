@@ -1,0 +1,162 @@
+using UnityEngine;
+using ControlFreak2;
+
+/// <summary>
+/// Menu for this set of levels. lastLevel sends the slide show on to "level7-gun1".
+/// </summary>
+public class MenuManagerGun : MonoBehaviour {
+	
+	public enum menuState{
+		main,
+		play,
+		slide,
+		option,
+		controls,
+		}
+	
+	[HideInInspector]
+	public menuState meState;
+	[System.Serializable]
+	public class slideShowClass{
+		public Texture2D[] imageSlides;
+	}
+	
+	public bool levelSelect,lastLevel;
+	float datTime;
+	
+	public int currentLevelUnlocked=1;
+	
+	public bool load;
+	public Texture2D loadTexture;
+	public GUIStyle controlsBackground;
+	
+	public slideShowClass[] imageClass;
+	int currentSlide;
+	
+	int selectedLevel;
+	string levelName;
+	public string[] levelStrings;
+	
+	void Awake () {
+		CFCursor.visible = true;
+		CFScreen.lockCursor = false;
+		
+		meState = menuState.main;	//最先的菜单
+
+		if(levelSelect){
+			meState = menuState.play;
+		}
+		
+		// A missing key gives 0. Clamping to 1 keeps the first level always listed and saves that
+		// floor.
+		currentLevelUnlocked = PlayerPrefs.GetInt("level");
+		if(currentLevelUnlocked <= 0){
+			currentLevelUnlocked = 1;
+			PlayerPrefs.SetInt("level", currentLevelUnlocked);
+		}
+	}
+	
+	void Update(){
+		// Read again each frame. Awake's floor of 1 is not reapplied here, so a stored 0 would
+		// hide every button.
+		currentLevelUnlocked = PlayerPrefs.GetInt("level");
+	}
+	
+	void OnGUI () {
+		// mientraz no estas en el ultimo menu de todos esque esta vacio
+		// entras en el if y de ahi nada porque en el otro menu es la pausa
+		if(!lastLevel){	//	通关了第一个关卡，进入第二个关卡的菜单
+			switch(meState){	//	菜单的视感状态
+			case menuState.main:
+				mainState();
+				break;
+			case menuState.play:
+				playState();
+				break;
+			
+			case menuState.slide:
+				// lo que sale antes de empezar (raya, colt corneta super aumentado)
+				slideShowState();
+				break;
+			
+			case menuState.controls:
+				controlState();
+				break;
+		}
+		}else{
+			// como si hubiera pausado el juego y esta el ultimo menu que es
+			// el que tiene el slide show y pasas al level 1 (que no existe)
+			// o vas a main menu
+			levelName = "level7-gun1";
+			// Slides come from imageClass[0], because selectedLevel keeps its default here.
+			slideShowState();
+		}
+	}
+	
+	void playState () {
+		// Buttons are 1/6 of the screen wide and centred near x = w/1.9 - w/12. At w=1920 that
+		// puts the left edge near 850 and the width at 320.
+		for(int i=0; i<(currentLevelUnlocked) ; i++){
+			//levelStrings[i]关卡名称字符串
+			// cada botoncito te lleva el slide show (supongo selectedlevel que es el level numero)
+			if(GUI.Button(new Rect(Screen.width / 1.9f - (Screen.width / 12) , Screen.height / 6 + (Screen.height / 9)*i, Screen.width / 6, Screen.height / 9), levelStrings[i])){
+				selectedLevel = i;
+				// The button label doubles as the scene name passed to Application.LoadLevel.
+				levelName = levelStrings[i];
+				meState = menuState.slide;	//进入下一关
+			}
+			// si estas jugando el juego y te vas a la pausa (porque teniamos el pausa menu aca) entonces vas a main state
+			if(!levelSelect){
+				if(GUI.Button(new Rect(Screen.width / 2.07f - (Screen.width / 24) , Screen.height / 20, Screen.width / 6, Screen.height / 9), "Return")){
+					meState = menuState.main;	//进入主菜单
+				}
+			}
+		}
+	}
+	
+	void controlState () {
+		if(GUI.Button(new Rect(Screen.width / 2.07f - (Screen.width / 24) , Screen.height / 20, Screen.width / 6, Screen.height / 9), "Return")){
+			meState = menuState.main;	//进入主菜单
+		}
+		GUI.Box(new Rect(10, Screen.height / 6, Screen.width - 20, Screen.height - 130), string.Empty, controlsBackground);
+	}
+	
+	void slideShowState () {
+		
+		if(load){	//进入游戏	真做准备工作
+			GUI.DrawTexture(new Rect(0 ,0, Screen.width, Screen.height), loadTexture);
+			Application.LoadLevel(levelName);
+			return;
+		}
+		
+		// currentSlide counts from 0 and is not reset here, so the slide show starts from wherever
+		// the index already stands.
+		GUI.DrawTexture(new Rect(0 ,0, Screen.width, Screen.height), imageClass[selectedLevel].imageSlides[currentSlide]);
+		
+		// si todavia no es la ultima imagen del slide show del nivel va mostrando las que te faltan
+		if(GUI.Button(new Rect(Screen.width / 1.3f, Screen.height / 1.2f, Screen.width / 6, Screen.height / 9), "Next")){
+			currentSlide ++;
+			// After the final picture, load is set and the next pass starts the scene load.
+			if(currentSlide >= imageClass[selectedLevel].imageSlides.Length){
+				load = true;	//进下一关
+			}
+		}
+	}
+
+	void mainState () {
+		// los menu de main lees de arriba a abajo, que suele ser de mayor a menor importancia
+		if(GUI.Button(new Rect(Screen.width / 1.7f - (Screen.width / 7) , Screen.height / 3, Screen.width / 6, Screen.height / 8), "开始")){
+			meState = menuState.play;	//进入游戏
+		}
+		
+		if(GUI.Button(new Rect(Screen.width / 1.7f - (Screen.width / 7) , Screen.height / 2, Screen.width / 6, Screen.height / 8), "控制")){
+			meState = menuState.controls;	//进入控制
+			Debug.Log("lordetec--MenuManagerGun--mainState控制");
+		}
+		
+		if(GUI.Button(new Rect(Screen.width / 1.7f - (Screen.width / 7) , Screen.height / 1.5f, Screen.width / 6, Screen.height / 8), "退出")){
+			Debug.Log("lordetec--MenuManagerGun--ExitGame");
+			Application.Quit();//退出游戏
+		}
+	}
+}

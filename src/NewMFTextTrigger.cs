@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NewMFTextTrigger : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
