@@ -23,7 +23,6 @@ public class Game
 
     readonly Type menu, objective;
     readonly string flag;
-    public GameObject player;
 
     public static void Main(string[] args)
     {
@@ -59,8 +58,9 @@ public class Game
         var words = line.Trim().Split(' ', 2);
         string command = words[0], arg = words.Length > 1 ? words[1] : "";
         var target = Find(arg);
-        bool needsObject = command is "press" or "look" or "enter" or "stay";
-        if (needsObject && target == null) { Console.WriteLine("no active object " + arg); return; }
+        if (command is "press" or "look" or "enter" or "stay" && target == null) { Console.WriteLine("no active object " + arg); return; }
+        var player = GameObject.FindGameObjectsWithTag("Player").FirstOrDefault();
+        if (command is "look" or "enter" or "stay" && player == null) { Console.WriteLine("no player in this scene"); return; }
         float seconds = 0;
         var before = Snapshot();
         switch (command)
@@ -189,7 +189,7 @@ public class Game
     /// <summary>Any other scene: the player with its objective and three keys, the triggers, the pause menu and tutorial.</summary>
     void Level()
     {
-        player = Make("Player");
+        var player = Make("Player");
         player.tag = "Player";
         player.AddComponent<Collider>();
         var goal = player.AddComponent(objective);

@@ -152,11 +152,11 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData("ObjectiveScript", "Keycard", "Keycard Collected. Go To The Labaratory.", "111")]
-    [InlineData("Objective2Script", "Keycards", "All Keycards Collected. Go To The Labaratory.", "10")]
-    [InlineData("Objective3Script", "PDAs", "All PDAs Collected. Get Out Of Here!", "110")]
-    [InlineData("Objective4Script", "Teddy Bears", "All Teddy Bears Collected. Now Find Your Son !!!", "111")]
-    public void TakingEveryKeyShowsTheMessageThenSwitchesTheObjective(string objective, string things, string done, string after)
+    [InlineData("ObjectiveScript", "Keycard", "Keycard Collected. Go To The Labaratory.", "000", "111")]
+    [InlineData("Objective2Script", "Keycards", "All Keycards Collected. Go To The Labaratory.", "10", "10")]
+    [InlineData("Objective3Script", "PDAs", "All PDAs Collected. Get Out Of Here!", "110", "110")]
+    [InlineData("Objective4Script", "Teddy Bears", "All Teddy Bears Collected. Now Find Your Son !!!", "111", "111")]
+    public void TakingEveryKeyShowsTheMessageThenSwitchesTheObjective(string objective, string things, string done, string afterASecond, string after)
     {
         var game = InLevel(objective);
         var said = Run(game, "look Key1", "hold Use");
@@ -165,7 +165,9 @@ public class JobTests
         Assert.Contains($"Collected 1/3 {things}", Screen());
         Run(game, "look Key2", "look Key3", "wait 3.2");
         Assert.Equal(done, Screen());
-        Run(game, "wait 3.2");
+        Run(game, "wait 1.2");
+        Assert.Equal(afterASecond, States(objective));
+        Run(game, "wait 2");
         Assert.Equal("", Screen());
         Assert.Equal(after, States(objective));
     }
