@@ -26,7 +26,9 @@ public class Game
 
     public static void Main(string[] args)
     {
-        var game = new Game(args.ElementAtOrDefault(0) ?? "MenuManagerFirst", args.ElementAtOrDefault(1) ?? "ObjectiveScript", args.ElementAtOrDefault(2));
+        Game game;
+        try { game = new Game(args.ElementAtOrDefault(0) ?? "MenuManagerFirst", args.ElementAtOrDefault(1) ?? "ObjectiveScript", args.ElementAtOrDefault(2)); }
+        catch (ArgumentException e) { Console.Error.WriteLine(e.Message); Environment.Exit(2); return; }
         for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
         {
             Console.WriteLine("> " + line);
