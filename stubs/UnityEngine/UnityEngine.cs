@@ -71,7 +71,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Live() =>
-            objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()).Where(b => b.awoken && b.gameObject.activeInHierarchy);
+            objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()).Where(b => b.awoken && b.gameObject.activeInHierarchy);
 
         internal static void Step(MonoBehaviour owner, IEnumerator body)
         {
@@ -176,7 +176,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
