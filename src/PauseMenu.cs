@@ -113,6 +113,7 @@ public class PauseMenu : MonoBehaviour {
     {
          Debug.Log("sasa--点击暂停页面Home按钮");
 
+        Time.timeScale = 1f;
         SceneManager.LoadScene(0);
     }
 }

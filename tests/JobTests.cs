@@ -128,6 +128,7 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("scene: menu", Run(game, "key Tab", "press MainMenu"));
         Assert.NotNull(Game.Find("Menu"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
