@@ -80,12 +80,12 @@ public class Objective3Script : MonoBehaviour
 		if (this.looking)
 		{
 			// The icon's top-left corner sits at screen centre, as a width/20 square: 1920 wide
-			// gives 96 px. Integer division runs before the float cast.
-			GUI.DrawTexture(new Rect((float)(Screen.width / 2), (float)(Screen.height / 2), (float)(Screen.width / 20), (float)(Screen.width / 20)), this.textureIcon);
+			// gives 96 px. Integer division runs before the conversion to float.
+			GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height / 2, Screen.width / 20, Screen.width / 20), this.textureIcon);
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect((float)(Screen.width / 100), (float)(Screen.height / 10), (float)Screen.width, (float)Screen.height), string.Concat(new string[]
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
 			{
 				"Collected ",
 				this.collectedKeys.ToString(),
@@ -101,7 +101,7 @@ public class Objective3Script : MonoBehaviour
 		{
 			// Y is Screen.height / -10, e.g. -108 at 1080 high, so the rect starts above the
 			// screen's top edge.
-			GUI.Label(new Rect((float)(Screen.width / 100), (float)(Screen.height / -10), (float)Screen.width, (float)Screen.height), "All PDAs Collected. Get Out Of Here!", this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / -10, Screen.width, Screen.height), "All PDAs Collected. Get Out Of Here!", this.fontToUse);
 			base.StartCoroutine(this.waitForObj());
 			base.StartCoroutine(this.GUIcountdown2());
 		}

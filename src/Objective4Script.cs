@@ -81,11 +81,11 @@ public class Objective4Script : MonoBehaviour
 	{
 		if (this.looking)
 		{
-			GUI.DrawTexture(new Rect((float)(Screen.width / 2), (float)(Screen.height / 2), (float)(Screen.width / 20), (float)(Screen.width / 20)), this.textureIcon);
+			GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height / 2, Screen.width / 20, Screen.width / 20), this.textureIcon);
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect((float)(Screen.width / 100), (float)(Screen.height / 10), (float)Screen.width, (float)Screen.height), string.Concat(new string[]
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
 			{
 				"Collected ",
 				this.collectedKeys.ToString(),
@@ -99,7 +99,7 @@ public class Objective4Script : MonoBehaviour
 		}
 		if (this.collectedKeys == this.maxKeys && !this.keyCollected && !this.once2)
 		{
-			GUI.Label(new Rect((float)(Screen.width / 100), (float)(Screen.height / -10), (float)Screen.width, (float)Screen.height), "All Teddy Bears Collected. Now Find Your Son !!!", this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / -10, Screen.width, Screen.height), "All Teddy Bears Collected. Now Find Your Son !!!", this.fontToUse);
 			base.StartCoroutine(this.waitForObj());
 			base.StartCoroutine(this.GUIcountdown2());
 		}

@@ -81,13 +81,13 @@ public class ObjectiveScript : MonoBehaviour
 	{
 		if (this.looking)
 		{
-			// Integer division runs before the float cast: 1920×1080 places a 96 px square icon
+			// Integer division runs before the conversion to float: 1920×1080 places a 96 px square icon
 			// with its corner at (960, 540).
-			GUI.DrawTexture(new Rect((float)(Screen.width / 2), (float)(Screen.height / 2), (float)(Screen.width / 20), (float)(Screen.width / 20)), this.textureIcon);
+			GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height / 2, Screen.width / 20, Screen.width / 20), this.textureIcon);
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect((float)(Screen.width / 100), (float)(Screen.height / 10), (float)Screen.width, (float)Screen.height), string.Concat(new string[]
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
 			{
 				"Collected ",
 				this.collectedKeys.ToString(),
@@ -101,7 +101,7 @@ public class ObjectiveScript : MonoBehaviour
 		// hides it 3 s after it first appears.
 		if (this.collectedKeys == this.maxKeys && !this.keyCollected && !this.once2)
 		{
-			GUI.Label(new Rect((float)(Screen.width / 100), (float)(Screen.height / -10), (float)Screen.width, (float)Screen.height), "Keycard Collected. Go To The Labaratory.", this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / -10, Screen.width, Screen.height), "Keycard Collected. Go To The Labaratory.", this.fontToUse);
 			base.StartCoroutine(this.waitForObj());
 			base.StartCoroutine(this.GUIcountdown2());
 		}
