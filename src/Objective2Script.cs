@@ -88,14 +88,7 @@ public class Objective2Script : MonoBehaviour
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
-			{
-				"Collected ",
-				this.collectedKeys.ToString(),
-				"/",
-				this.maxKeys.ToString(),
-				" Keycards"
-			}), this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), "Collected " + this.collectedKeys + "/" + this.maxKeys + " Keycards", this.fontToUse);
 			base.StartCoroutine(this.GUIcountdown());
 		}
 		if (this.collectedKeys == this.maxKeys && !this.keyCollected && !this.once2)

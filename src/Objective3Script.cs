@@ -85,14 +85,7 @@ public class Objective3Script : MonoBehaviour
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
-			{
-				"Collected ",
-				this.collectedKeys.ToString(),
-				"/",
-				this.maxKeys.ToString(),
-				" PDAs"
-			}), this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), "Collected " + this.collectedKeys + "/" + this.maxKeys + " PDAs", this.fontToUse);
 			base.StartCoroutine(this.GUIcountdown());
 		}
 		// Shown only after the count label clears; GUIcountdown2 sets once2 3 s later, which ends

@@ -85,14 +85,7 @@ public class Objective4Script : MonoBehaviour
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
-			{
-				"Collected ",
-				this.collectedKeys.ToString(),
-				"/",
-				this.maxKeys.ToString(),
-				" Teddy Bears"
-			}), this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), "Collected " + this.collectedKeys + "/" + this.maxKeys + " Teddy Bears", this.fontToUse);
 			// Started on every OnGUI call while keyCollected is true; the first one clears the
 			// label 3 s after the pickup.
 			base.StartCoroutine(this.GUIcountdown());

@@ -87,14 +87,7 @@ public class ObjectiveScript : MonoBehaviour
 		}
 		if (this.keyCollected)
 		{
-			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), string.Concat(new string[]
-			{
-				"Collected ",
-				this.collectedKeys.ToString(),
-				"/",
-				this.maxKeys.ToString(),
-				" Keycard"
-			}), this.fontToUse);
+			GUI.Label(new Rect(Screen.width / 100, Screen.height / 10, Screen.width, Screen.height), "Collected " + this.collectedKeys + "/" + this.maxKeys + " Keycard", this.fontToUse);
 			base.StartCoroutine(this.GUIcountdown());
 		}
 		// keyCollected must be false first, so this waits out the 3 s count label; once2 then
