@@ -104,14 +104,12 @@ public class Objective2Script : MonoBehaviour
 		this.once = false;
 		yield return new WaitForSeconds(3f);
 		this.keyCollected = false;
-		yield break;
 	}
 
 	private IEnumerator GUIcountdown2()
 	{
 		yield return new WaitForSeconds(3f);
 		this.once2 = true;
-		yield break;
 	}
 
 	private IEnumerator waitForObj()
@@ -119,6 +117,5 @@ public class Objective2Script : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		this.ObjTrigger.SetActive(true);
 		this.Obj1Trigger.SetActive(false);
-		yield break;
 	}
 }

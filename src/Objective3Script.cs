@@ -105,14 +105,12 @@ public class Objective3Script : MonoBehaviour
 		this.once = false;
 		yield return new WaitForSeconds(3f);
 		this.keyCollected = false;
-		yield break;
 	}
 
 	private IEnumerator GUIcountdown2()
 	{
 		yield return new WaitForSeconds(3f);
 		this.once2 = true;
-		yield break;
 	}
 
 	private IEnumerator waitForObj()
@@ -121,6 +119,5 @@ public class Objective3Script : MonoBehaviour
 		this.ObjTrigger.SetActive(true);
 		this.Obj2Trigger.SetActive(true);
 		this.Obj3Trigger.SetActive(false);
-		yield break;
 	}
 }

@@ -103,14 +103,12 @@ public class Objective4Script : MonoBehaviour
 		this.once = false;
 		yield return new WaitForSeconds(3f);
 		this.keyCollected = false;
-		yield break;
 	}
 
 	private IEnumerator GUIcountdown2()
 	{
 		yield return new WaitForSeconds(3f);
 		this.once2 = true;
-		yield break;
 	}
 
 	private IEnumerator waitForObj()
@@ -120,6 +118,5 @@ public class Objective4Script : MonoBehaviour
 		this.ObjTrigger.SetActive(true);
 		this.Obj2Trigger.SetActive(true);
 		this.Obj3Trigger.SetActive(true);
-		yield break;
 	}
 }

@@ -105,14 +105,12 @@ public class ObjectiveScript : MonoBehaviour
 		this.once = false;
 		yield return new WaitForSeconds(3f);
 		this.keyCollected = false;
-		yield break;
 	}
 		
 		private IEnumerator GUIcountdown2()
 	{
 		yield return new WaitForSeconds(3f);
 		this.once2 = true;
-		yield break;
 	}
 		
 		private IEnumerator waitForObj()
@@ -121,6 +119,5 @@ public class ObjectiveScript : MonoBehaviour
 		this.ObjTrigger.SetActive(true);
 		this.ObjTrigger1.SetActive(true);
 		this.ObjTrigger2.SetActive(true);
-		yield break;
 	}
 }
