@@ -35,13 +35,13 @@ public class PauseMenu : MonoBehaviour {
 			// Opaque black panel behind the tutorial, destroyed when its back button is pressed.
 			GameObject backGroundMask = new GameObject();
 			Image maskImageB= backGroundMask.AddComponent<Image>();
-			maskImageB.color=new Color(0,0,0,1);
+			maskImageB.color=Color.black;
 			backGroundMask.transform.parent=transform;
 			backGroundMask.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge (RectTransform.Edge.Left, 0, 0);
 			backGroundMask.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge (RectTransform.Edge.Top, 0, 0);
 			// Anchors 0..1 with zero insets stretch the panel over the whole parent.
-			backGroundMask.GetComponent<RectTransform>().anchorMin=new Vector2(0,0);
-			backGroundMask.GetComponent<RectTransform>().anchorMax=new Vector2(1,1);
+			backGroundMask.GetComponent<RectTransform>().anchorMin=Vector2.zero;
+			backGroundMask.GetComponent<RectTransform>().anchorMax=Vector2.one;
 			backGroundMask.name= "BackGround";
 
 			MyGameManagerController.instance.tutorialGameObj.transform.Find("BackButton").GetComponent<Button>().onClick.AddListener(()=>{
